@@ -58,7 +58,7 @@ public class Pointer : MonoBehaviour {
 
 
 
-            // 100-unit reach. A miss leaves autoFire and the aim colour as they were.
+            // 100-unit reach. A miss clears autoFire and turns the aim white.
             if (Physics.Raycast(transform.position, fwd, out hit, 100))
             {
                 Debug.DrawLine(transform.position, hit.point, Color.red);
@@ -112,6 +112,11 @@ public class Pointer : MonoBehaviour {
                     WeaponBehavior.autoFire = false;
                     gunAimImage.GetComponent<Image>().color = Color.white;
                 }
+            }
+            else
+            {
+                WeaponBehavior.autoFire = false;
+                gunAimImage.GetComponent<Image>().color = Color.white;
             }
             // Needs a WeaponBehavior on grenadeGameObject; it is read every step.
             grenadeText.text = grenadeGameObject.GetComponent<WeaponBehavior>().ammo.ToString();

@@ -49,6 +49,7 @@ public class SniperScope : MonoBehaviour {
 
         } else if (InputComponent.zoomPress && canZoomOut) {
             
+            StopAllCoroutines();
             sniperGun.SetActive(true);
             canZoom = true;
             canZoomOut = false;

@@ -353,10 +353,9 @@ public class mainmenucontroller : MonoBehaviour
             gold = gold - prices[selectedGun - 1];
             PlayerPrefs.SetInt(PP.goldCoins, gold);
 
-            // Gun 9 is recorded under key 11, not 9.
             if (selectedGun == 9)
             {
-                PlayerPrefs.SetInt(PP.weaponslockingunlocking + 11, 1);
+                PlayerPrefs.SetInt(PP.weaponslockingunlocking + 9, 1);
             }
             else
             {
@@ -365,6 +364,7 @@ public class mainmenucontroller : MonoBehaviour
             lockGameObject.SetActive(false);
             buyButton.SetActive(false);
             equppedButton.SetActive(true);
+            finalSelectedGun = selectedGun;
             updateText();
         }
         else

@@ -137,6 +137,7 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(c => c.target == this && c.method == methodName);
         public void StartCoroutine(IEnumerator routine) => Engine.Step(new Engine.Routine { owner = this, steps = routine });
+        public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
     }
 
     public class SerializeField : Attribute { }
@@ -158,7 +159,7 @@ namespace UnityEngine
 
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<Call> invokes = new List<Call>();
-        static List<Routine> routines = new List<Routine>();
+        internal static List<Routine> routines = new List<Routine>();
         static Dictionary<string, Action> builders = new Dictionary<string, Action>();
         internal static string sceneName = "", pendingScene;
         static double clock;

@@ -149,6 +149,7 @@ public class MenuTests : GameTest
         Assert.Equal(200, PlayerPrefs.GetInt(PP.goldCoins));
         Assert.Equal(1, PlayerPrefs.GetInt(PP.weaponslockingunlocking + 3));
         Assert.True(mm.equppedButton.activeSelf);
+        Assert.Equal(3, mainmenucontroller.finalSelectedGun);
         Do("click 2");
         Assert.False(mm.buyButton.activeSelf);
         Assert.Equal(2, mainmenucontroller.finalSelectedGun);
@@ -161,7 +162,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void BuyingWithTooLittleGoldKeepsItAndGunNineIsSavedUnderEleven()
+    public void BuyingWithTooLittleGoldKeepsItAndGunNineStaysOwned()
     {
         PlayerPrefs.SetInt(PP.goldCoins, 850);
         Load("mainmenu");
@@ -172,8 +173,10 @@ public class MenuTests : GameTest
         Assert.Equal(850, PlayerPrefs.GetInt(PP.goldCoins));
         PlayerPrefs.SetInt(PP.goldCoins, 900);
         Do("click buy");
-        Assert.Equal(1, PlayerPrefs.GetInt(PP.weaponslockingunlocking + 11));
-        Assert.Equal(0, PlayerPrefs.GetInt(PP.weaponslockingunlocking + 9));
+        Assert.Equal(0, PlayerPrefs.GetInt(PP.goldCoins));
+        Do("click 9");
+        Assert.False(Menu().buyButton.activeSelf);
+        Assert.True(Menu().equppedButton.activeSelf);
     }
 
     [Fact]

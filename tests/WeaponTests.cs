@@ -62,15 +62,15 @@ public class WeaponTests : GameTest
     }
 
     [Fact]
-    public void AMissLeavesAutoFireAsItWas()
+    public void AMissClearsAutoFireAndTheAim()
     {
         ZombieAhead();
         Do("weapon 1");
         Wait(0.1f);
         Do("shoot");
         Wait(0.1f);
-        Assert.True(WeaponBehavior.autoFire);
-        Assert.Equal(Color.red, Aim().gunAimImage.GetComponent<Image>().color);
+        Assert.False(WeaponBehavior.autoFire);
+        Assert.Equal(Color.white, Aim().gunAimImage.GetComponent<Image>().color);
     }
 
     [Fact]
