@@ -175,7 +175,7 @@ bool yeszombiestoped;
 		if(nobzs >0)
 		{
 			// Bosses use the current spawn point but do not advance insPointsCounter.
-			G = Instantiate(bossZombie, wavesPoints[insPointsCounter].transform.position, Quaternion.identity) as GameObject;
+			G = Instantiate(bossZombie, wavesPoints[insPointsCounter].transform.position, Quaternion.identity);
 			G.gameObject.GetComponent<CharacterDamage>().hitPoints = bossZombieHealth;
 			G.gameObject.GetComponent<AI>().huntPlayer =true;
 			nobzs--;
@@ -192,7 +192,7 @@ bool yeszombiestoped;
 		 if(generatedZombieCounter <= 37)
 		{
 			generateRandomZombieNumber = Random.Range(0, selectedZombies.Length); 
-			spawnedZombie =Instantiate(selectedZombies[generateRandomZombieNumber], wavesPoints[insPointsCounter].transform.position, Quaternion.identity) as GameObject;
+			spawnedZombie =Instantiate(selectedZombies[generateRandomZombieNumber], wavesPoints[insPointsCounter].transform.position, Quaternion.identity);
 			spawnedZombie.gameObject.GetComponent<CharacterDamage>().hitPoints = zombieHealth;
 			
 			spawnedZombie.gameObject.GetComponent<AI>().huntPlayer =true;
@@ -220,7 +220,7 @@ bool yeszombiestoped;
 			}else{
 				CancelInvoke("generatingStartingZombies");
 							
-				GameObject G = Instantiate(headShotTextGameObject) as GameObject;
+				GameObject G = Instantiate(headShotTextGameObject);
 				G.transform.parent = canvasGameObject.transform;
 				G. gameObject.GetComponent<RectTransform>().position = new Vector3(0, 150, 0);
 				G.gameObject.GetComponent<Text>().text = "Waves Completed";
@@ -231,14 +231,14 @@ bool yeszombiestoped;
 				if(!yeszombiestoped)
 				{
 					generateRandomZombieNumber = Random.Range(0, selectedZombies.Length); 
-					spawnedZombie =Instantiate(selectedZombies[generateRandomZombieNumber], wavesPoints[insPointsCounter].transform.position, Quaternion.identity) as GameObject;
+					spawnedZombie =Instantiate(selectedZombies[generateRandomZombieNumber], wavesPoints[insPointsCounter].transform.position, Quaternion.identity);
 					spawnedZombie.gameObject.GetComponent<CharacterDamage>().hitPoints = zombieHealth;
 					spawnedZombie.gameObject.GetComponent<AI>().huntPlayer =true;
 					generatedZombieCounter++;
 				}
 		}else{
 				generateRandomZombieNumber = Random.Range(0, selectedZombies.Length); 
-				spawnedZombie =Instantiate(selectedZombies[generateRandomZombieNumber], wavesPoints[insPointsCounter].transform.position, Quaternion.identity) as GameObject;
+				spawnedZombie =Instantiate(selectedZombies[generateRandomZombieNumber], wavesPoints[insPointsCounter].transform.position, Quaternion.identity);
 				spawnedZombie.gameObject.GetComponent<CharacterDamage>().hitPoints = zombieHealth;
 				spawnedZombie.gameObject.GetComponent<AI>().huntPlayer =true;
 				generatedZombieCounter++;	
@@ -264,7 +264,7 @@ bool yeszombiestoped;
 			{
 				gameController.GetComponent<gamecontroller>().missionTick.SetActive(true);
 				gameController.GetComponent<gamecontroller>().ShowGameWinPanel();
-				GameObject G = Instantiate(headShotTextGameObject) as GameObject;
+				GameObject G = Instantiate(headShotTextGameObject);
 				G.transform.parent = canvasGameObject.transform;
 				G. gameObject.GetComponent<RectTransform>().position = new Vector3(0, 150, 0);
 				G.gameObject.GetComponent<Text>().text = "Mission Complete";
@@ -279,7 +279,7 @@ bool yeszombiestoped;
 	
 	public void killedZombiesheadShotCountingShowingText()
 	{
-		GameObject G = Instantiate(headShotTextGameObject) as GameObject;
+		GameObject G = Instantiate(headShotTextGameObject);
 		G.transform.parent = canvasGameObject.transform;
 		G. gameObject.GetComponent<RectTransform>().position = new Vector3(0, 150, 0);
 		G.gameObject.GetComponent<Text>().text = "Headshot+";
@@ -290,7 +290,7 @@ bool yeszombiestoped;
 
 	void showingText (string N)
 	{
-		GameObject G = Instantiate(scoreTextGameObject) as GameObject;
+		GameObject G = Instantiate(scoreTextGameObject);
 		G.transform.parent = canvasGameObject.transform;
 		G.gameObject.GetComponent<RectTransform>().position = new Vector3(0, 77, 0);
 		G.gameObject.GetComponent<Text>().text = N+"+";
@@ -324,7 +324,7 @@ bool yeszombiestoped;
 				{
 					gameController.GetComponent<gamecontroller>().missionTick.SetActive(true);
 					gameController.GetComponent<gamecontroller>().ShowGameWinPanel();
-					GameObject G = Instantiate(headShotTextGameObject) as GameObject;
+					GameObject G = Instantiate(headShotTextGameObject);
 					G.transform.parent = canvasGameObject.transform;
 					G. gameObject.GetComponent<RectTransform>().position = new Vector3(0, 150, 0);
 					G.gameObject.GetComponent<Text>().text = "Mission Complete";
