@@ -24,7 +24,7 @@ public Transform[] wavesPoints;
 int totalZombiesToKill;
 public float zombieHealth, bossZombieHealth;
 public int noOfBossZombiesToSpawn;
-int nobzs;
+int bossZombiesLeftToSpawn;
 public bool useBaldZombie, useMechanicZombie, usePoliceZombie, usePatientZombie, useBossZombie;
 public GameObject [] zombies;
 public GameObject bossZombie, zombieToSpawn, spawnedZombie; 
@@ -35,7 +35,7 @@ private int now = 1;
 public  int generatedZombieCounter = 1;
 public   int insPointsCounter = 1;
 int killedzombieswavestextshowingcounter; 
-int generateRandomZombieNumber; 
+int randomZombieIndex; 
 public GameObject timerBG;
 public Text timerText;
 public GameObject canvasGameObject;
@@ -70,7 +70,7 @@ bool yeszombiestoped;
 		zombieAddingToScene();
 		if(useBossZombie)
 		{
-			nobzs = noOfBossZombiesToSpawn;
+			bossZombiesLeftToSpawn = noOfBossZombiesToSpawn;
 			InvokeRepeating("generatingBossZombies", 1 , 2);
 		}
 		if(wavesOfZombies)
@@ -172,13 +172,13 @@ bool yeszombiestoped;
 
 	void generatingBossZombies()
 	{
-		if(nobzs >0)
+		if(bossZombiesLeftToSpawn >0)
 		{
 			// Bosses use the current spawn point but do not advance insPointsCounter.
 			G = Instantiate(bossZombie, wavesPoints[insPointsCounter].transform.position, Quaternion.identity);
 			G.gameObject.GetComponent<CharacterDamage>().hitPoints = bossZombieHealth;
 			G.gameObject.GetComponent<AI>().huntPlayer =true;
-			nobzs--;
+			bossZombiesLeftToSpawn--;
 		}else{
 			CancelInvoke("generatingBossZombies");
 		}
@@ -191,8 +191,8 @@ bool yeszombiestoped;
 	{
 		 if(generatedZombieCounter <= 37)
 		{
-			generateRandomZombieNumber = Random.Range(0, selectedZombies.Length); 
-			spawnedZombie =Instantiate(selectedZombies[generateRandomZombieNumber], wavesPoints[insPointsCounter].transform.position, Quaternion.identity);
+			randomZombieIndex = Random.Range(0, selectedZombies.Length); 
+			spawnedZombie =Instantiate(selectedZombies[randomZombieIndex], wavesPoints[insPointsCounter].transform.position, Quaternion.identity);
 			spawnedZombie.gameObject.GetComponent<CharacterDamage>().hitPoints = zombieHealth;
 			
 			spawnedZombie.gameObject.GetComponent<AI>().huntPlayer =true;
@@ -230,15 +230,15 @@ bool yeszombiestoped;
 		}else if(PlayerPrefs.GetInt(PP.selectedLevel) == 7){
 				if(!yeszombiestoped)
 				{
-					generateRandomZombieNumber = Random.Range(0, selectedZombies.Length); 
-					spawnedZombie =Instantiate(selectedZombies[generateRandomZombieNumber], wavesPoints[insPointsCounter].transform.position, Quaternion.identity);
+					randomZombieIndex = Random.Range(0, selectedZombies.Length); 
+					spawnedZombie =Instantiate(selectedZombies[randomZombieIndex], wavesPoints[insPointsCounter].transform.position, Quaternion.identity);
 					spawnedZombie.gameObject.GetComponent<CharacterDamage>().hitPoints = zombieHealth;
 					spawnedZombie.gameObject.GetComponent<AI>().huntPlayer =true;
 					generatedZombieCounter++;
 				}
 		}else{
-				generateRandomZombieNumber = Random.Range(0, selectedZombies.Length); 
-				spawnedZombie =Instantiate(selectedZombies[generateRandomZombieNumber], wavesPoints[insPointsCounter].transform.position, Quaternion.identity);
+				randomZombieIndex = Random.Range(0, selectedZombies.Length); 
+				spawnedZombie =Instantiate(selectedZombies[randomZombieIndex], wavesPoints[insPointsCounter].transform.position, Quaternion.identity);
 				spawnedZombie.gameObject.GetComponent<CharacterDamage>().hitPoints = zombieHealth;
 				spawnedZombie.gameObject.GetComponent<AI>().huntPlayer =true;
 				generatedZombieCounter++;	
@@ -397,9 +397,9 @@ public void StopGeneratingTimerLevelZombies()
 void destroyzombies()
 {
 	GameObject[] zombies = GameObject.FindGameObjectsWithTag("Flesh");
-	foreach(GameObject gee in zombies)
+	foreach(GameObject zombie in zombies)
 	{
-		Destroy(gee.gameObject);
+		Destroy(zombie.gameObject);
 	}
 }
 /// <summary>

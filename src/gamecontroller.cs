@@ -173,9 +173,9 @@ public class gamecontroller : MonoBehaviour
 	public  void  DestroyRemainingZombies ()
 	{
 		GameObject[] zombies = GameObject.FindGameObjectsWithTag("Flesh");
-		foreach(GameObject gee in zombies)
+		foreach(GameObject zombie in zombies)
 		{
-			Destroy(gee.gameObject);
+			Destroy(zombie.gameObject);
 		}
 	}
 
