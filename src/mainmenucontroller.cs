@@ -197,11 +197,11 @@ public class mainmenucontroller : MonoBehaviour
     }
     void hidingmodesArrows()
     {
-        foreach (GameObject modes1 in modeButtons) { modes1.gameObject.transform.Find("arrow").gameObject.SetActive(false); }
+        foreach (GameObject modeButton in modeButtons) { modeButton.gameObject.transform.Find("arrow").gameObject.SetActive(false); }
     }
     void hidinglevelsArrows()
     {
-        foreach (GameObject levels1 in levelsButton) { levels1.gameObject.transform.Find("arrow").gameObject.SetActive(false); }
+        foreach (GameObject levelButton in levelsButton) { levelButton.gameObject.transform.Find("arrow").gameObject.SetActive(false); }
     }
     /// <summary>
     /// The button name must be the mode number as digits; Convert.ToInt32 throws otherwise. The
@@ -224,11 +224,11 @@ public class mainmenucontroller : MonoBehaviour
     /// </summary>
     public void unlockingLevelsSystem()
     {
-        foreach (GameObject levels2 in levelsButton)
+        foreach (GameObject levelButton in levelsButton)
         {
-            levels2.gameObject.GetComponent<Button>().interactable = false;
-            levels2.gameObject.transform.Find("Lock").gameObject.SetActive(true);
-            levels2.gameObject.transform.Find("Text").gameObject.SetActive(false);
+            levelButton.gameObject.GetComponent<Button>().interactable = false;
+            levelButton.gameObject.transform.Find("Lock").gameObject.SetActive(true);
+            levelButton.gameObject.transform.Find("Text").gameObject.SetActive(false);
         }
         int up = (selectedMode - 1) * 4;
         int unlockedlevels = PlayerPrefs.GetInt(PP.unlockedLevelsPreference);
