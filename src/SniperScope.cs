@@ -15,7 +15,7 @@ public class SniperScope : MonoBehaviour {
     /// Read once in Start, so the scroll bar always scales from the starting FOV, not from the
     /// value it writes back.
     /// </summary>
-    private float sniperCurrentZoomeValue = 0f;
+    private float sniperStartZoomValue = 0f;
     InputControl InputComponent;
     Ironsights ironSightsObj;
     private float ZoomUpperLimit;
@@ -26,9 +26,9 @@ public class SniperScope : MonoBehaviour {
         //Get the input script from the FPS Player
         InputComponent = GameObject.FindObjectOfType<InputControl> ().GetComponent<InputControl> ();
         // Get Sniper Zoom Value depinding on the weapons Scriptable Obj
-        sniperCurrentZoomeValue = GameObject.Find ("Sniper").GetComponent<WeaponBehavior> ().zoomFOV;
+        sniperStartZoomValue = GameObject.Find ("Sniper").GetComponent<WeaponBehavior> ().zoomFOV;
 
-        ZoomUpperLimit = sniperCurrentZoomeValue;
+        ZoomUpperLimit = sniperStartZoomValue;
 
         // Get Reloading bool from Iron Sights script
         ironSightsObj = GameObject.Find("FPS Player").GetComponent<Ironsights>();
@@ -108,7 +108,7 @@ public class SniperScope : MonoBehaviour {
         // zoom FOV plus 5. With a starting FOV of 30, a value of 0.5 gives 0.5 * 30 + 5 = 20.
         float computeInverse = 1 - sniperZoomScroll.value;
 
-        float computeReverse = computeInverse * sniperCurrentZoomeValue;
+        float computeReverse = computeInverse * sniperStartZoomValue;
 
         computeReverse = computeReverse + ZoomLowerLimit;
     
